@@ -1,0 +1,69 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Runtime.CompilerServices;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Proxy.Mono.Utility.PrxLog
+{
+    public class LogZipPattern
+    {
+        const string DATE_TIME_FORMAT = "MM-dd-yy-H-mm";
+        private string _pattern;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public LogZipPattern(string pattern)
+        {
+                Pattern = pattern;
+        }
+        private string Pattern
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                if (string.IsNullOrEmpty(value))
+                    throw new ArgumentException(
+                        $"File name pattern {nameof(value)} cannot be null or empty", nameof(value));
+
+
+                if (Regex.IsMatch(value, @"(?s)([djhmsfrntc]\{[^}]*\})+"))
+                {
+                    var ary = new List<string> { "d{yy}", "h", "m", "s", "f", "r", "n", "t", "c" }
+                        .ToDictionary(v => v, _ => 0);
+                    var matches = Regex.Matches(value, @"(?s)([djhmsfrntc]\{[^}]*\})+");
+                    foreach (Match m in matches)
+                    {
+                        ary[m.Value.Substring(0, m.Length - 1)]++;
+                    }
+
+                    if (ary.Values.Any(c => c > 1))
+                        throw new ArgumentException(
+                            $"{nameof(value)} can only have at most contain each character group one more",
+                            nameof(value));
+
+                    const string nrts = "nrts";
+                    const string hmsf = "hmsf";
+                    foreach (var x in ary.Where(p => !string.IsNullOrEmpty(p.Key)
+                                                     && p.Key.Length == 1 && nrts.Contains(p.Key) && p.Value > 0))
+                    {
+                        var idx = matches[x.Value - 1].Index;
+                        if (Enumerable.Range(0, idx + 1).Any(ii => matches.Cast<Match>().Any(m => m.Index < ii && (m.Index + m.Length - 1) > ii))) continue;
+                        var f1 = value.Substring(0, idx);
+                        if (string.IsNullOrWhiteSpace(f1))
+                            continue;
+
+                        if (Regex.IsMatch(f1, @"%\d*\w+\s*(?![-_\d])$"))
+                            continue;
+
+                        value = DateTime.Now.ToString(DATE_TIME_FORMAT) + (hmsf.IndexOf(x.Key) < 0 ? string.Empty : ("-" + x.Key)) + value.Substring(idx);
+
+                        return;
+                    }
+                }
+
+                _pattern = value;
+            }
+        }
+
+    }
+}

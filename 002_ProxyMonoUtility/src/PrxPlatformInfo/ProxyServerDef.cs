@@ -1,0 +1,21 @@
+using System.Runtime.CompilerServices;
+
+namespace Proxy.Mono.Utility.PrxPlatformInfo
+{
+	public class ProxyServerDef
+	{
+		public string Address;
+		public int Port;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ProxyServerDef(string Address, int Port)
+		{
+
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ProxyServerDef()
+		{
+		}
+	}
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Runtime.CompilerServices;
+using Proxy.Mono.Utility.PrxLog;
+
+namespace Proxy.Mono.Utility.PrxLog {
+	public class InstanceLogger {
+		private Logger moduleLogger;
+
+		private string prefix;
+
+		private Logger ModuleLogger {
+			[MethodImpl (MethodImplOptions.NoInlining)]
+			set { moduleLogger = value; }
+		}
+
+		private string Prefix {
+			[MethodImpl (MethodImplOptions.NoInlining)]
+			set { prefix = value; }
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public InstanceLogger (Logger moduleLogger, object classInstance)
+		{
+			
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public InstanceLogger (Logger moduleLogger, string prefix)
+		{
+			
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public void WriteError (string format, params object[] arguments)
+		{
+			
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public void WriteError (ulong flags, string format, params object[] arguments)
+		{
+			
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public void WriteDebug (string format, params object[] arguments)
+		{
+			
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public void WriteDebug (ulong flags, string format, params object[] arguments)
+		{
+			
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public void WriteInfo (string format, params object[] arguments)
+		{
+			
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public void WriteInfo (ulong flags, string format, params object[] arguments)
+		{
+			
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public void WriteWarning (string format, params object[] arguments)
+		{
+			
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public void WriteWarning (ulong flags, string format, params object[] arguments)
+		{
+			
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public void WriteException (ulong flags, Exception ex)
+		{
+			
+		}
+
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public void DumpHex (ulong flags, string dataSourceName, byte[] Data, int Offset = 0, int Count = -1)
+		{
+			
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace Proxy.Mono.Utility.PrxCom
+{
+    public class Misc
+    {
+    };
+}

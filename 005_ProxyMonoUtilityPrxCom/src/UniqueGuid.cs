@@ -1,0 +1,9 @@
+using System;
+
+namespace Proxy.Mono.Utility.PrxCom
+{
+    public class UniqueGuid
+    {
+        public static Guid GUID_ALLONES;
+    }
+}

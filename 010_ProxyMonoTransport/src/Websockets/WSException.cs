@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace Proxy.Mono.Transport.Websockets
+{
+    public class WSException : Exception
+    {
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="Message">Exception message</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public WSException(string Message)
+            : base(Message)
+        {
+            return;
+        }
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="Message">Exception message</param>
+        /// <param name="hr">Hresult</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public WSException(string Message, int hr)
+            : base(Message)
+        {
+            return;
+        }
+    }
+}
