@@ -50,7 +50,7 @@ namespace Proxy.Mono.Utility.PrxLog
         public void WriteException(string module, int threadId, Exception ex)
         {
         }
-        public IntPtr LoggerContext { [MethodImpl(MethodImplOptions.NoInlining)]set => throw new NotSupportedException(); }
+        public IntPtr LoggerContext { [MethodImpl(MethodImplOptions.NoInlining)]get => throw new NotSupportedException(); [MethodImpl(MethodImplOptions.NoInlining)]set => throw new NotSupportedException(); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Flush()

@@ -9,5 +9,17 @@ namespace Proxy.Mono.Utility
 		public NoCaseComparer()
 		{
 		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool Equals(string x, string y)
+		{
+			return string.Equals(x, y, System.StringComparison.OrdinalIgnoreCase);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public int GetHashCode(string obj)
+		{
+			return System.StringComparer.OrdinalIgnoreCase.GetHashCode(obj);
+		}
 	}
 }

@@ -17,6 +17,13 @@ namespace Proxy.Mono.Utility.PrxLog {
 			
 		}
 
+		[MethodImpl (MethodImplOptions.NoInlining)]
+		public static Logger Register (string Module)
+		{
+			LogManager.AddModule (Module);
+			return new Logger (Module);
+		}
+
 		public IntPtr LoggerContext {
 			[MethodImpl (MethodImplOptions.NoInlining)]
 			set { }

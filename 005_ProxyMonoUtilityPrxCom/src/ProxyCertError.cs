@@ -2,6 +2,12 @@ using System;
 
 namespace Proxy.Mono.Utility.PrxCom
 {
+    public enum CertErrorAction
+    {
+        Deny,
+        Accept
+    };
+
     public class ProxyCertError
     {
         private ProxyEncodedCert         m_spCert;

@@ -136,7 +136,7 @@ namespace Proxy.Mono.Transport.Websockets
 			foreach(var it in http_header_lines.Lines)
 				builder.AppendLine(it);
 
-			Debug.Log.Debug(builder.ToString());
+			Debug.Log.WriteDebug(builder.ToString());
 		}
 	}
 	

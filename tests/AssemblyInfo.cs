@@ -1,0 +1,4 @@
+using Xunit;
+
+// LogManager, PrxConfig.Global and NSUserDefaults are process-wide: the tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
