@@ -30,7 +30,33 @@ namespace Proxy.Mono.Utility.PrxLog {
         public const ulong REMOTECONTROLAPPTK = 1073741824;
         public const ulong CLIPBOARD = 2147483648;
 
-        public static readonly System.Collections.Generic.Dictionary<ulong, string> DebugFlagsMap;
+        public static readonly System.Collections.Generic.Dictionary<ulong, string> DebugFlagsMap =
+            new System.Collections.Generic.Dictionary<ulong, string> {
+                { TRANSPORT, nameof (TRANSPORT) },
+                { NETCLIENT, nameof (NETCLIENT) },
+                { CONNECTIONNEG, nameof (CONNECTIONNEG) },
+                { TRANSPORTDATAFLOW, nameof (TRANSPORTDATAFLOW) },
+                { CERT, nameof (CERT) },
+                { ASF, nameof (ASF) },
+                { ASFDATAFLOW, nameof (ASFDATAFLOW) },
+                { MSGSERVER, nameof (MSGSERVER) },
+                { DATASET, nameof (DATASET) },
+                { RPC, nameof (RPC) },
+                { STATRPT, nameof (STATRPT) },
+                { HOSTSETTINGS, nameof (HOSTSETTINGS) },
+                { HOSTSERVER, nameof (HOSTSERVER) },
+                { TOPLEVELAPP, nameof (TOPLEVELAPP) },
+                { SCREENCAPTURING, nameof (SCREENCAPTURING) },
+                { SCREENDATA, nameof (SCREENDATA) },
+                { INPUTINJECTION, nameof (INPUTINJECTION) },
+                { _VACANT_, nameof (_VACANT_) },
+                { WEBSOCKETS, nameof (WEBSOCKETS) },
+                { WEBSOCKETDATA, nameof (WEBSOCKETDATA) },
+                { RECORDING, nameof (RECORDING) },
+                { REMOTECONTROLAPP, nameof (REMOTECONTROLAPP) },
+                { REMOTECONTROLAPPTK, nameof (REMOTECONTROLAPPTK) },
+                { CLIPBOARD, nameof (CLIPBOARD) },
+            };
 
     }
 }

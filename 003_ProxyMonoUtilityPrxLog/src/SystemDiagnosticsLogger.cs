@@ -15,37 +15,38 @@ namespace Proxy.Mono.Utility.PrxLog {
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public void WriteError (string module, int threadId, string format, params object[] arguments)
 		{
-			
+			WriteLog (LogLevel.Error, module, threadId, format, arguments);
 		}
 
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public void WriteDebug (string module, int threadId, string format, params object[] arguments)
 		{
-			
+			WriteLog (LogLevel.Debug, module, threadId, format, arguments);
 		}
 
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public void WriteInfo (string module, int threadId, string format, params object[] arguments)
 		{
-			
+			WriteLog (LogLevel.Info, module, threadId, format, arguments);
 		}
 
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public void WriteWarning (string module, int threadId, string format, params object[] arguments)
 		{
-			
+			WriteLog (LogLevel.Warning, module, threadId, format, arguments);
 		}
 
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public void WriteException (string module, int threadId, Exception ex)
 		{
-			
+			WriteLog (LogLevel.Error, module, threadId, "{0}", ex);
 		}
 
 		[MethodImpl (MethodImplOptions.NoInlining)]
-		private void WriteLog (string module, int threadId, string format, params object[] arguments)
+		private void WriteLog (LogLevel level, string module, int threadId, string format, params object[] arguments)
 		{
-			
+			System.Diagnostics.Trace.WriteLine (string.Format ("{0:yyyy-MM-dd HH:mm:ss.fff} {1} {2} [{3}] {4}",
+				DateTime.Now, level, module, threadId, string.Format (format, arguments)));
 		}
 
 		[MethodImpl (MethodImplOptions.NoInlining)]
