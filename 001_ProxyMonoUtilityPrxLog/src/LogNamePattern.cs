@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Runtime.CompilerServices;
 
@@ -75,6 +77,18 @@ namespace Proxy.Mono.Utility.PrxLog
                 _batchLen = value;
             }
         }
+
+        // The file name for a batch and an activity: each number, zero-padded to its length, in its place.
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public string GetFileName(int batch, int activity)
+        {
+            var name = new StringBuilder(_pattern);
+            var places = new[] { (pos: _batchPos, len: _batchLen, number: batch), (pos: _activityPos, len: _activityLen, number: activity) };
+            foreach (var place in places.OrderByDescending(p => p.pos))
+                name.Remove(place.pos, place.len).Insert(place.pos, place.number.ToString("D" + place.len));
+            return name.ToString();
+        }
+
         public int MaxBatchNumber { [MethodImpl(MethodImplOptions.NoInlining)] private set; get; }
         public int MaxActivityNumber { [MethodImpl(MethodImplOptions.NoInlining)] private set; get; }
     }
