@@ -16,15 +16,18 @@ namespace Proxy.Mono.Utility.PrxCom
 
         public ProxyEncodedCert Cert
         {
-            set { }
+            get { return m_spCert; }
+            set { m_spCert = value; }
         }
         public int Error
         {
-            set { }
+            get { return m_hrError; }
+            set { m_hrError = value; }
         }
         public CertErrorAction Action
         {
-            set { }
+            get { return m_eAction; }
+            set { m_eAction = value; }
         }
     };
 }

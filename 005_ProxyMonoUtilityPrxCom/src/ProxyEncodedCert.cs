@@ -14,27 +14,33 @@ namespace Proxy.Mono.Utility.PrxCom
 
         public UInt32 Encoding
         {
-            set { }
+            get { return m_dwEncoding; }
+            set { m_dwEncoding = value; }
         }
         public byte[] Data
         {
-            set { }
+            get { return m_psaData; }
+            set { m_psaData = value; }
         }
         public byte[] Thumbprint
         {
-            set { }
+            get { return m_psaThumbprint; }
+            set { m_psaThumbprint = value; }
         }
         public string Name
         {
-            set { }
+            get { return m_bstrName; }
+            set { m_bstrName = value; }
         }
         public DateTime NotBefore
         {
-            set { }
+            get { return m_vtNotBefore; }
+            set { m_vtNotBefore = value; }
         }
         public DateTime NotAfter
         {
-            set { }
+            get { return m_vtNotAfter; }
+            set { m_vtNotAfter = value; }
         }
     };
 }

@@ -4,6 +4,6 @@ namespace Proxy.Mono.Utility.PrxCom
 {
     public class UniqueGuid
     {
-        public static Guid GUID_ALLONES;
+        public static Guid GUID_ALLONES = Guid.AllBitsSet;
     }
 }

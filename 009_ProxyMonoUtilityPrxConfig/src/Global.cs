@@ -19,6 +19,7 @@ namespace Proxy.Mono.Utility.PrxConfig
 
 		public static IPrxConfigHandler Handler
 		{
+			get => config;
 			[MethodImpl(MethodImplOptions.NoInlining)] set => config = value;
 		}
 

@@ -17,6 +17,7 @@ namespace Proxy.Mono.Utility.PrxConfig
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)] set
 			{
+				Global.Handler.SetValue(nameof(WorkstationId), value.ToString());
 			}
 		}
 
@@ -24,6 +25,7 @@ namespace Proxy.Mono.Utility.PrxConfig
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)] set
 			{
+				Global.Handler.SetValue(nameof(HostPIN), value);
 			}
 		}
 	}

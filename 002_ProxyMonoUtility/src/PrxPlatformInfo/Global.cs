@@ -7,8 +7,12 @@ namespace Proxy.Mono.Utility.PrxPlatformInfo
 		private static IPrxPlatformInfoHandler platform;
 		public static IPrxPlatformInfoHandler Handler
 		{
+			get {
+				return platform;
+			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				platform = value;
 			}
 		}
 

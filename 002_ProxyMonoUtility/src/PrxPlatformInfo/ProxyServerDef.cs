@@ -10,7 +10,8 @@ namespace Proxy.Mono.Utility.PrxPlatformInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ProxyServerDef(string Address, int Port)
 		{
-
+			this.Address = Address;
+			this.Port = Port;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
