@@ -5,7 +5,6 @@ using System.Drawing;
 
 using Foundation;
 using UIKit;
-using ObjCRuntime;
 using CoreGraphics;
 
 namespace Proxy.Mono.IOS.CommonControls
@@ -144,10 +143,6 @@ namespace Proxy.Mono.IOS.CommonControls
             {
                 this.otherButtons = new UIButton[value.Length];
 
-                UIControlState allStates = UIControlState.Normal
-                    | UIControlState.Selected
-                    | UIControlState.Disabled;
-
                 UIColor buttonBackgroundColor = UIColor.FromRGB((byte) 76, (byte) 86, (byte) 117);
                 CGRect buttonFrame = CGRect.Empty;
                 buttonFrame.Width = 230;
@@ -156,7 +151,7 @@ namespace Proxy.Mono.IOS.CommonControls
                 for (int i = 0; i < value.Length; ++i)
                 {
                     otherButtons[i] = UIButton.FromType(UIButtonType.RoundedRect);
-                    otherButtons[i].SetTitle(value[i], allStates);
+                    otherButtons[i].SetTitle(value[i], UIControlState.Normal); // The other states fall back to Normal's title.
                     otherButtons[i].BackgroundColor = buttonBackgroundColor;
                     otherButtons[i].Frame = buttonFrame;
                     otherButtons[i].Font = UIFont.BoldSystemFontOfSize(16);
@@ -181,6 +176,10 @@ namespace Proxy.Mono.IOS.CommonControls
 
         public String Username
         {
+            get
+            {
+                return usernameInput.Text;
+            }
             set
             {
                 usernameInput.Text = value;
@@ -189,6 +188,10 @@ namespace Proxy.Mono.IOS.CommonControls
 
         public String Password
         {
+            get
+            {
+                return passwordInput.Text;
+            }
             set
             {
                 passwordInput.Text = value;
@@ -481,6 +484,8 @@ namespace Proxy.Mono.IOS.CommonControls
 
             // Create input fields
             this.SetUpInputFields();
+
+            this.OtherButtonTitles = OtherButtonTitles;
 
             this.Style = Style; // Let Style containt the instance of UITextField objects defined above.
 

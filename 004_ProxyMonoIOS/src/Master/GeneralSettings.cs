@@ -12,6 +12,10 @@ namespace Proxy.Mono.IOS.Master
 
         public int MaximumListSize
         {
+            get
+            {
+                return int.Parse(NSUserDefaults.StandardUserDefaults.StringForKey(MaximumListSizeConfigKey) ?? DefaultMaximumListSize);
+            }
             set
             {
                 NSUserDefaults.StandardUserDefaults.SetString(value.ToString(), MaximumListSizeConfigKey);
@@ -24,6 +28,10 @@ namespace Proxy.Mono.IOS.Master
 
         public Boolean ManageVisualEffects
         {
+            get
+            {
+                return GetBool(ManageVisualEffectsConfigKey, DefaultManageVisualEffects);
+            }
             set
             {
                 NSUserDefaults.StandardUserDefaults.SetBool(value, ManageVisualEffectsConfigKey);
@@ -36,6 +44,10 @@ namespace Proxy.Mono.IOS.Master
 
         public Boolean SuppressHostInput
         {
+            get
+            {
+                return GetBool(SuppressHostInputConfigKey, DefaultSuppressHostInput);
+            }
             set
             {
                 NSUserDefaults.StandardUserDefaults.SetBool(value, SuppressHostInputConfigKey);
@@ -48,6 +60,10 @@ namespace Proxy.Mono.IOS.Master
 		
 		public Boolean BlankHostScreen
 		{
+			get
+			{
+				return GetBool(BlankHostScreenConfigKey, DefaultBlankHostScreen);
+			}
 			set
 			{
                 NSUserDefaults.StandardUserDefaults.SetBool(value, BlankHostScreenConfigKey);
@@ -60,10 +76,22 @@ namespace Proxy.Mono.IOS.Master
 
         public Boolean FormsAuthAutoLogon
         {
+            get
+            {
+                return GetBool(FormsAuthAutoLogonConfigKey, DefaultFormsAuthAutoLogon);
+            }
             set
             {
                 NSUserDefaults.StandardUserDefaults.SetBool(value, FormsAuthAutoLogonConfigKey);
             }
+        }
+
+        // The saved preference, or its default when it was never saved.
+        private static Boolean GetBool(String key, Boolean defaultValue)
+        {
+            return NSUserDefaults.StandardUserDefaults.StringForKey(key) == null
+                ? defaultValue
+                : NSUserDefaults.StandardUserDefaults.BoolForKey(key);
         }
 
         public static GeneralSettings Instance = new GeneralSettings();
