@@ -115,3 +115,61 @@ namespace Foundation
 		}
 	}
 }
+
+namespace Foundation
+{
+	public class NSUrl : NSObject
+	{
+		public NSUrl(string urlString)
+		{
+			AbsoluteString = urlString;
+			Scheme = new Uri(urlString).Scheme;
+		}
+
+		public string AbsoluteString { get; }
+		public string Scheme { get; }
+		public override string ToString() => AbsoluteString;
+	}
+
+	public class NSUrlRequest : NSObject
+	{
+		public NSUrlRequest(NSUrl url) { Url = url; }
+		public NSUrl Url { get; }
+	}
+
+	public class NSError : NSObject
+	{
+		public NSError(NSString domain, nint code, string localizedDescription)
+		{
+			Domain = domain;
+			Code = code;
+			LocalizedDescription = localizedDescription;
+		}
+
+		public NSString Domain { get; }
+		public nint Code { get; }
+		public string LocalizedDescription { get; }
+	}
+
+	public class NSHttpCookie : NSObject
+	{
+		public NSHttpCookie(string name, string value, string path, string domain)
+		{
+			Name = name;
+			Value = value;
+			Path = path;
+			Domain = domain;
+		}
+
+		public string Name { get; }
+		public string Value { get; }
+		public string Path { get; }
+		public string Domain { get; }
+	}
+
+	public enum NSUrlSessionAuthChallengeDisposition { UseCredential, PerformDefaultHandling, CancelAuthenticationChallenge, RejectProtectionSpace }
+
+	public class NSUrlAuthenticationChallenge : NSObject { }
+
+	public class NSUrlCredential : NSObject { }
+}

@@ -27,6 +27,7 @@ namespace UIKit
 			["navigationBar"] = typeof(UINavigationBar),
 			["navigationItem"] = typeof(UINavigationItem),
 			["barButtonItem"] = typeof(UIBarButtonItem),
+			["wkWebView"] = typeof(WebKit.WKWebView),
 		};
 
 		// Loads the .xib of the controller's class (or a base class): an embedded resource named "<registered name>.xib".

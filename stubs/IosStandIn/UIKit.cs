@@ -109,9 +109,15 @@ namespace UIKit
 
 		public void AddSubview(UIView view)
 		{
-			view.Superview?.subviews.Remove(view);
+			view.RemoveFromSuperview();
 			subviews.Add(view);
 			view.Superview = this;
+		}
+
+		public void RemoveFromSuperview()
+		{
+			Superview?.subviews.Remove(this);
+			Superview = null;
 		}
 
 		public void SetNeedsLayout() { }
@@ -250,6 +256,32 @@ namespace UIKit
 		public virtual void DidRotate(UIInterfaceOrientation fromInterfaceOrientation) { }
 		public virtual void DidMoveToParentViewController(UIViewController parent) { }
 
+		public UIViewController PresentingViewController { get; private set; }
+		public UIViewController PresentedViewController { get; private set; }
+
+		public void PresentViewController(UIViewController viewControllerToPresent, bool animated, Action completionHandler)
+		{
+			viewControllerToPresent.PresentingViewController = this;
+			PresentedViewController = viewControllerToPresent;
+			View.AddSubview(viewControllerToPresent.View);
+			viewControllerToPresent.ViewDidAppear(animated);
+			completionHandler?.Invoke();
+		}
+
+		// Dismisses the controller this one presented, or else this one from its presenter.
+		public void DismissViewController(bool animated, Action completionHandler)
+		{
+			UIViewController presented = PresentedViewController ?? this;
+			UIViewController presenting = presented.PresentingViewController;
+			if (presenting == null)
+				return;
+			presenting.PresentedViewController = null;
+			presented.PresentingViewController = null;
+			presented.View.RemoveFromSuperview();
+			presented.ViewDidDisappear(animated);
+			completionHandler?.Invoke();
+		}
+
 		public void AddChildViewController(UIViewController childController)
 		{
 			childController.RemoveFromParentViewController();
@@ -268,6 +300,12 @@ namespace UIKit
 namespace UIKit
 {
 	public class UINavigationBar : UIView { }
+
+	public class UIWebErrorArgs : EventArgs
+	{
+		public UIWebErrorArgs(NSError error) { Error = error; }
+		public NSError Error { get; }
+	}
 
 	public class UINavigationItem : NSObject
 	{
