@@ -110,8 +110,7 @@ namespace Foundation
 
 		public bool BoolForKey(string defaultName)
 		{
-			string value = StringForKey(defaultName);
-			return value != null && (value == "1" || value.Equals("YES", StringComparison.OrdinalIgnoreCase) || value.Equals("true", StringComparison.OrdinalIgnoreCase));
+			return StringForKey(defaultName) == "1";
 		}
 	}
 }
@@ -139,32 +138,20 @@ namespace Foundation
 
 	public class NSError : NSObject
 	{
-		public NSError(NSString domain, nint code, string localizedDescription)
-		{
-			Domain = domain;
-			Code = code;
-			LocalizedDescription = localizedDescription;
-		}
-
-		public NSString Domain { get; }
-		public nint Code { get; }
+		internal NSError(string localizedDescription) { LocalizedDescription = localizedDescription; }
 		public string LocalizedDescription { get; }
 	}
 
 	public class NSHttpCookie : NSObject
 	{
-		public NSHttpCookie(string name, string value, string path, string domain)
+		internal NSHttpCookie(string name, string value)
 		{
 			Name = name;
 			Value = value;
-			Path = path;
-			Domain = domain;
 		}
 
 		public string Name { get; }
 		public string Value { get; }
-		public string Path { get; }
-		public string Domain { get; }
 	}
 
 	public enum NSUrlSessionAuthChallengeDisposition { UseCredential, PerformDefaultHandling, CancelAuthenticationChallenge, RejectProtectionSpace }

@@ -237,7 +237,6 @@ namespace UIKit
 			set => view = value;
 		}
 
-		public bool IsViewLoaded => view != null;
 		public UIViewController ParentViewController { get; private set; }
 
 		// The view from the controller's .xib (an embedded resource named after its registered name), else a plain view.
@@ -307,15 +306,11 @@ namespace UIKit
 		public NSError Error { get; }
 	}
 
-	public class UINavigationItem : NSObject
-	{
-		public string Title { get; set; }
-	}
+	public class UINavigationItem : NSObject { }
 
 	public class UIBarButtonItem : NSObject
 	{
 		public bool Enabled { get; set; } = true;
-		public string Title { get; set; }
 		public event EventHandler Clicked;
 
 		// What a tap on the item does: its action is sent.

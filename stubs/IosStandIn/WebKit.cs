@@ -39,7 +39,7 @@ namespace WebKit
 		internal readonly CookieContainer Cookies = new CookieContainer();
 
 		public void GetAllCookies(Action<NSHttpCookie[]> completionHandler) =>
-			completionHandler(Cookies.GetAllCookies().Select(c => new NSHttpCookie(c.Name, c.Value, c.Path, c.Domain)).ToArray());
+			completionHandler(Cookies.GetAllCookies().Select(c => new NSHttpCookie(c.Name, c.Value)).ToArray());
 	}
 
 	public class WKWebsiteDataStore : NSObject
@@ -63,7 +63,6 @@ namespace WebKit
 		public WKNavigationDelegate NavigationDelegate { get; set; }
 		public NSUrl Url { get; private set; }
 		public string Title { get; private set; }
-		public bool IsLoading { get; private set; }
 
 		public WKNavigation LoadRequest(NSUrlRequest request)
 		{
@@ -75,11 +74,7 @@ namespace WebKit
 
 		public WKNavigation Reload() => lastRequest == null ? null : LoadRequest(new NSUrlRequest(Url ?? lastRequest.Url));
 
-		public void StopLoading()
-		{
-			stopped = true;
-			IsLoading = false;
-		}
+		public void StopLoading() => stopped = true;
 
 		bool Allowed(NSUrlRequest request)
 		{
@@ -93,7 +88,6 @@ namespace WebKit
 			if (!Allowed(request))
 				return;
 			stopped = false;
-			IsLoading = true;
 			NavigationDelegate?.DidStartProvisionalNavigation(this, navigation);
 			client ??= new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = Configuration.WebsiteDataStore.HttpCookieStore.Cookies });
 			Uri uri = new Uri(request.Url.AbsoluteString);
@@ -110,10 +104,7 @@ namespace WebKit
 						uri = new Uri(uri, location);
 						var redirect = new NSUrlRequest(new NSUrl(location.IsAbsoluteUri ? location.OriginalString : uri.AbsoluteUri));
 						if (!Allowed(redirect))
-						{
-							IsLoading = false;
 							return;
-						}
 						Url = redirect.Url;
 						NavigationDelegate?.DidReceiveServerRedirectForProvisionalNavigation(this, navigation);
 						if (stopped)
@@ -127,8 +118,7 @@ namespace WebKit
 			}
 			catch (Exception e) when (e is HttpRequestException || e is InvalidOperationException || e is NotSupportedException)
 			{
-				IsLoading = false;
-				NavigationDelegate?.DidFailProvisionalNavigation(this, navigation, new NSError(new NSString("NSURLErrorDomain"), -1004, e.Message));
+				NavigationDelegate?.DidFailProvisionalNavigation(this, navigation, new NSError(e.Message));
 				return;
 			}
 			if (stopped)
@@ -138,7 +128,6 @@ namespace WebKit
 			if (stopped)
 				return;
 			Title = Regex.Match(page, "<title>(.*?)</title>", RegexOptions.IgnoreCase | RegexOptions.Singleline).Groups[1].Value;
-			IsLoading = false;
 			NavigationDelegate?.DidFinishNavigation(this, navigation);
 		}
 	}
