@@ -41,6 +41,41 @@ public class IosControlsTests
 	}
 
 	[Fact]
+	public void AlertLaysOutTheMessageBelowTheTitle()
+	{
+		var alert = Alert(ProxyAlertViewStyle.Default);
+		alert.Show();
+
+		var labels = Controls<UILabel>(alert);
+		Assert.True(labels[0].Frame.Height > 0);
+		Assert.True(labels[1].Frame.Height > 0);
+		Assert.True(labels[1].Frame.Y >= labels[0].Frame.Y + labels[0].Frame.Height);
+	}
+
+	[Fact]
+	public void RotationKeepsTheHostControllerInItsParent()
+	{
+		var root = new UIViewController();
+		root.AddChildViewController(parent);
+		Alert(ProxyAlertViewStyle.Default).Show();
+
+		NSNotificationCenter.DefaultCenter.PostNotificationName(UIDevice.OrientationDidChangeNotification, null);
+
+		Assert.Same(root, parent.ParentViewController);
+	}
+
+	[Fact]
+	public void FocusOnTheLoginFieldsWidensTheAlertForTheKeyboard()
+	{
+		var alert = Alert(ProxyAlertViewStyle.Default);
+		double width = alert.Frame.Width;
+
+		alert.Style = ProxyAlertViewStyle.LoginAndPasswordInput;
+
+		Assert.Equal(width + 600, alert.Frame.Width);
+	}
+
+	[Fact]
 	public void CancelGivesMinusOne()
 	{
 		var alert = Alert(ProxyAlertViewStyle.Default);

@@ -141,6 +141,14 @@ namespace Proxy.Mono.IOS.CommonControls
         {
             set
             {
+                if (this.otherButtons != null)
+                {
+                    foreach (UIButton b in this.otherButtons)
+                    {
+                        b.RemoveFromSuperview();
+                    }
+                }
+
                 this.otherButtons = new UIButton[value.Length];
 
                 UIColor buttonBackgroundColor = UIColor.FromRGB((byte) 76, (byte) 86, (byte) 117);
@@ -266,8 +274,6 @@ namespace Proxy.Mono.IOS.CommonControls
         /// </summary>
         public override void LayoutSubviews()
         {
-            this.firstLayout = true;
-
             // Set up colors
             switch (style)
             {
@@ -281,6 +287,7 @@ namespace Proxy.Mono.IOS.CommonControls
 
             // Calculates width of frame
             float internalWidth = this.InternalWidth;
+            this.firstLayout = true;
 
             // Set up position and size of general subview containers
             containerView.Frame = new CGRect(
@@ -298,9 +305,8 @@ namespace Proxy.Mono.IOS.CommonControls
             CGSize maximumTitleSize = new CGSize(containerView.Frame.Width, maximumTitleHeight);
             CGSize titleSize = this.titleLabel.Text.StringSize(this.titleLabel.Font, maximumTitleSize, this.titleLabel.LineBreakMode);
 
-            // We should not expand if the titleLabel is not the last subview in containerView,
-            // because if we expand a titleLabel that is not the last subview it overlaps with other views.
-            if (this.containerView.Subviews.Last() is UILabel)
+            // The titleLabel takes the height of its text when it is in containerView.
+            if (this.containerView.Subviews.Contains(this.titleLabel))
             {
                 this.titleLabel.Lines = maximumTitleLines - 1; // Use 'Lines' instead of 'Lines = 0' which doesn't actually work for multiple-lined text...
                 this.titleLabel.Frame = new CGRect(
@@ -319,15 +325,15 @@ namespace Proxy.Mono.IOS.CommonControls
             }
 
             // Shift the curser!
-            currentPosition += containerView.Subviews.Last() == titleLabel ? titleSize.Height : 0;
+            currentPosition += containerView.Subviews.Contains(titleLabel) ? titleSize.Height : 0;
 
             // Layout message label
             CGSize maximumMessageSize = new CGSize(containerView.Frame.Width, maximumMessageHeight);
             CGSize messageSize = messageLabel.Text.StringSize(messageLabel.Font, maximumMessageSize, messageLabel.LineBreakMode);
 
-            currentPosition += containerView.Subviews.Last() == titleLabel ? verticalPadding : 0;
+            currentPosition += containerView.Subviews.Contains(titleLabel) ? verticalPadding : 0;
 
-            if (this.containerView.Subviews.Last() is UILabel)
+            if (this.containerView.Subviews.Contains(this.messageLabel))
             {
                 this.messageLabel.Lines = maximumMessageLines;
                 this.messageLabel.Frame = new CGRect(
@@ -347,11 +353,11 @@ namespace Proxy.Mono.IOS.CommonControls
             }
 
             // Shift the curser!
-            currentPosition += containerView.Subviews.Last() == messageLabel ? messageSize.Height : 0;
+            currentPosition += containerView.Subviews.Contains(messageLabel) ? messageSize.Height : 0;
 
             if (usernameInput.Hidden == false)
             {
-                currentPosition += containerView.Subviews.Last() == messageLabel ? verticalPadding : 0;
+                currentPosition += containerView.Subviews.Contains(messageLabel) ? verticalPadding : 0;
                 usernameInput.Frame = new CGRect(horizontalMargin, currentPosition,
                     containerView.Frame.Width - (horizontalMargin * 2), 31);
     
@@ -361,8 +367,8 @@ namespace Proxy.Mono.IOS.CommonControls
 
             if (passwordInput.Hidden == false)
             {
-                currentPosition += containerView.Subviews.Last() == messageLabel
-                    || containerView.Subviews.Last() == usernameInput
+                currentPosition += containerView.Subviews.Contains(messageLabel)
+                    || containerView.Subviews.Contains(usernameInput)
                     ? verticalPadding : 0;
                 
                 passwordInput.Frame = new CGRect(horizontalMargin, currentPosition, 
@@ -518,8 +524,10 @@ namespace Proxy.Mono.IOS.CommonControls
 
         private void OrientationDidChange(NSNotification Notification)
         {
+            UIViewController hostParent = this.parentViewController.ParentViewController;
             this.parentViewController.RemoveFromParentViewController();
-            this.parentViewController.DidMoveToParentViewController(this.parentViewController);
+            hostParent?.AddChildViewController(this.parentViewController);
+            this.parentViewController.DidMoveToParentViewController(hostParent);
 
             // We need this!!!!! Sometimes even if number of buttons don't change, bubbles are bunched up on top of each other. so we need to call this.
             this.LayoutSubviews();
@@ -558,7 +566,9 @@ namespace Proxy.Mono.IOS.CommonControls
             if (this.style == ProxyAlertViewStyle.LoginAndPasswordInput
             && (this.usernameInput.IsFirstResponder || this.passwordInput.IsFirstResponder))
             {
-                this.Frame.Inflate(300, 0); // Width should be doubled to make it easier to deal with keyboard hide/show
+                CGRect frame = this.Frame;
+                frame.Inflate(300, 0); // Width should be doubled to make it easier to deal with keyboard hide/show
+                this.Frame = frame;
             }
             else
             {
