@@ -89,6 +89,17 @@ public class MobileLogTests : IDisposable
 	}
 
 	[Fact]
+	public void ZipNamePatternTakesEachGroupOnceAndRefusesARepeatedOne()
+	{
+		var log = new MobileLog(dir, new LogNamePattern("mobile0.log", 6, 1, 9, 99), null, new LogZipPattern("mobile-d{yy}-n{2}.zip"), 64, 0, 0, native);
+		log.WriteInfo("m", 1, "zipped later");
+		log.Flush();
+
+		Assert.EndsWith("zipped later", File.ReadAllLines(Path.Combine(dir, "mobile00.log")).Single());
+		Assert.Throws<ArgumentException>(() => new LogZipPattern("mobile-n{1}-n{2}.zip"));
+	}
+
+	[Fact]
 	public void RelativeLoggingDirectoryIsRefused()
 	{
 		Assert.Throws<ArgumentException>(() => new MobileLog("relative/logs", new LogNamePattern("mobile0.log", 6, 1, 9, 99), null, null, 64, 0, 0, native));

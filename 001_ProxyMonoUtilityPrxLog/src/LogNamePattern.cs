@@ -37,7 +37,7 @@ namespace Proxy.Mono.Utility.PrxLog
                     throw new ArgumentException(
                         $"File name pattern {nameof(value)} cannot be null or empty", nameof(value));
                 _pattern = value;
-                _pattern.ToCharArray()[_batchPos] = '0';
+                _pattern = _pattern.Remove(_batchPos, 1).Insert(_batchPos, "0");
                 if (Regex.IsMatch(_pattern, @"(?i)\d+(?=[.][cst][oxv]{1,2}$)"))
                 {
                     var reg = Regex.Match(value, @"(?i)\d+(?=[.][cst][oxv]{1,2}$)");

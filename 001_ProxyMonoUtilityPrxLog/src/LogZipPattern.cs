@@ -33,7 +33,7 @@ namespace Proxy.Mono.Utility.PrxLog
                     var matches = Regex.Matches(value, @"(?s)([djhmsfrntc]\{[^}]*\})+");
                     foreach (Match m in matches)
                     {
-                        ary[m.Value.Substring(0, m.Length - 1)]++;
+                        ary[ary.ContainsKey(m.Value) ? m.Value : m.Value.Substring(0, 1)]++;
                     }
 
                     if (ary.Values.Any(c => c > 1))
@@ -46,7 +46,7 @@ namespace Proxy.Mono.Utility.PrxLog
                     foreach (var x in ary.Where(p => !string.IsNullOrEmpty(p.Key)
                                                      && p.Key.Length == 1 && nrts.Contains(p.Key) && p.Value > 0))
                     {
-                        var idx = matches[x.Value - 1].Index;
+                        var idx = matches.Cast<Match>().First(m => m.Value.StartsWith(x.Key)).Index;
                         if (Enumerable.Range(0, idx + 1).Any(ii => matches.Cast<Match>().Any(m => m.Index < ii && (m.Index + m.Length - 1) > ii))) continue;
                         var f1 = value.Substring(0, idx);
                         if (string.IsNullOrWhiteSpace(f1))
@@ -57,7 +57,7 @@ namespace Proxy.Mono.Utility.PrxLog
 
                         value = DateTime.Now.ToString(DATE_TIME_FORMAT) + (hmsf.IndexOf(x.Key) < 0 ? string.Empty : ("-" + x.Key)) + value.Substring(idx);
 
-                        return;
+                        break;
                     }
                 }
 
