@@ -48,7 +48,7 @@ namespace Proxy.Mono.Transport.TransportWebSockets
         {
             string method = "Connect";
 
-            WebsocketConnection websocket;
+            WebsocketConnection websocket = null;
             PeerConnection connection;
 
             try
@@ -105,8 +105,16 @@ namespace Proxy.Mono.Transport.TransportWebSockets
                               null,
                        EncryptionPolicy.RequireEncryption);
 
+                // TLS handshake: the server certificate goes through ValidateServerCertificate
+                var authenticateTask = sslStream.AuthenticateAsClientAsync(Destination);
+                if (await Task.WhenAny(authenticateTask, timeout) == timeout)
+                {
+                    throw new TimeoutException($"TLS handshake timed out{s}");
+                }
+                await authenticateTask;
+
                 // Has HTTP Upgrade: Websocket key exchange
-                var websocketTask = ConnectWebSocket(networkStream);
+                var websocketTask = ConnectWebSocket(sslStream);
                 var finishedTask = await Task.WhenAny(websocketTask, timeout);
                 if (finishedTask == timeout)
                 {
@@ -154,7 +162,10 @@ namespace Proxy.Mono.Transport.TransportWebSockets
             }
             finally
             {
-                Cleanup();
+                if (websocket == null) // A connected websocket keeps its connection
+                {
+                    Cleanup();
+                }
                 Finished = true;
             }
         }
@@ -162,32 +173,29 @@ namespace Proxy.Mono.Transport.TransportWebSockets
         async Task<ConnectedWebsocket> ConnectWebSocket(System.IO.Stream stream)
         {
             var method = nameof(ConnectWebSocket);
-            using (var webSocket = new ConnectedWebsocket(stream))
+            var webSocket = new ConnectedWebsocket(stream); // Returned open: the caller owns it
+            await webSocket.WriteHttpUpgradeMessage(Destination);
+            HTTPResponseHeader header;
+            try
             {
-                await webSocket.WriteHttpUpgradeMessage(Destination);
-                HTTPResponseHeader header;
-                try
-                {
-                    header = await webSocket.ReadHttpUpgradeResponse();
-                }
-                catch (Exception e)
-                {
-                    var message = $"Websocket upgrade failed. Websocket server did not respond to request to upgrade";
-                    Log_WriteError(method, message, e);
-                    throw new Exception(message, e);
-                }
-
-                Log_WriteInfo(method, $"Handshake request fulfilled.  Status Line: {header.StatusLine}. Status Code {header.StatusLine.StatusCode}");
-                if (header.StatusLine.StatusCode == 101)
-                {
-                    return webSocket;
-                }
-
-                string message1 = $"Incorrect Status Code from Websocket upgrade. Expected Status Code 101 - Switching Protocols.  Received Status: {header.StatusLine}";
-                Log_WriteError(method, message1);
-                throw new Exception(message1);
-
+                header = await webSocket.ReadHttpUpgradeResponse();
             }
+            catch (Exception e)
+            {
+                var message = $"Websocket upgrade failed. Websocket server did not respond to request to upgrade";
+                Log_WriteError(method, message, e);
+                throw new Exception(message, e);
+            }
+
+            Log_WriteInfo(method, $"Handshake request fulfilled.  Status Line: {header.StatusLine}. Status Code {header.StatusLine.StatusCode}");
+            if (header.StatusLine.StatusCode == 101)
+            {
+                return webSocket;
+            }
+
+            string message1 = $"Incorrect Status Code from Websocket upgrade. Expected Status Code 101 - Switching Protocols.  Received Status: {header.StatusLine}";
+            Log_WriteError(method, message1);
+            throw new Exception(message1);
         }
 
         #region IDisposable

@@ -263,52 +263,54 @@ namespace Proxy.Mono.Transport.TransportWebSockets
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Close(bool Terminate = false)
         {
-            // Mark this connection as user closed
-            CloseRequested = true;
-            WebsocketConnection cws = (WebsocketConnection)WSConnection;
-            ConnectWebsocket connectAttempt = CurrentConnectionAttempt;
-            // Clear WSConnection first
-            WSConnection = null;
-            CurrentConnectionAttempt = null;
-            #region Websocket close transport
-            try
+            lock (StateLock) // Connect reads and sets the same state under this lock
             {
-                if (State == WSState.None || State == WSState.Connecting || State == WSState.Connected)
+                // Mark this connection as user closed
+                CloseRequested = true;
+                WebsocketConnection cws = (WebsocketConnection)WSConnection;
+                ConnectWebsocket connectAttempt = CurrentConnectionAttempt;
+                // Clear WSConnection first
+                WSConnection = null;
+                CurrentConnectionAttempt = null;
+                #region Websocket close transport
+                try
                 {
-                    State = WSState.Closing;
-
-                    #region CurrentConnectionAttempt
-
-                    connectAttempt?.Cancel();
-                    connectAttempt?.Dispose();
-
-                    #endregion
-
-
-                    #region Close Websocket
-
-                    if (cws != null)
+                    if (State == WSState.None || State == WSState.Connecting || State == WSState.Connected)
                     {
-                        cws.Close();
-                        cws.Dispose();
+                        State = WSState.Closing;
+
+                        #region CurrentConnectionAttempt
+
+                        connectAttempt?.Cancel();
+                        connectAttempt?.Dispose();
+
+                        #endregion
+
+
+                        #region Close Websocket
+
+                        if (cws != null)
+                        {
+                            cws.Close();
+                            cws.Dispose();
+                        }
+
+                        #endregion
+
+                        State = WSState.Closed;
                     }
-
-                    #endregion
-
-                    State = WSState.Closed;
                 }
+                #region Exceptions
+                catch (ObjectDisposedException)
+                {
+                    // Websocket closed, connection disposed.
+                }
+                catch (Exception) 
+                {
+                }
+                #endregion
+                #endregion
             }
-            #region Exceptions
-            catch (ObjectDisposedException)
-            {
-                // Websocket closed, connection disposed.
-            }
-            catch (Exception) 
-            {
-            }
-            #endregion
-            #endregion
-
         }
         #endregion
 
