@@ -25,28 +25,12 @@ namespace Proxy.Mono.Transport.TransportWebSockets
 			System.Diagnostics.Debug.Assert(null != networkStream);
 			#endif
 
-			#if DEBUG
 			this.TcpClient = tcpClient;
-			#else
-			this.TcpClient = tcpClient;
-			#endif
-			#if DEBUG
 			this.NetworkStream = networkStream;
-			#else
-			this.NetworkStream = networkStream;
-			#endif
 
-			#if DEBUG
 			this.SslStream = sslStream;
-			#else
-			this.SslStream = sslStream;
-			#endif
 
-			#if DEBUG
 			this.TrustedSSLCertificate = trustedSSLCertificate;
-			#else
-			this.TrustedSSLCertificate = trustedSSLCertificate;
-			#endif
 		}
 		
 		#region Properties
