@@ -71,8 +71,8 @@ namespace Proxy.Mono.IOS.CommonControls
             // so we override it here.
 
             this.View.Center = new CoreGraphics.CGPoint(
-                (float) (UIScreen.MainScreen.Bounds.Width / 2),
-                (float) (UIScreen.MainScreen.Bounds.Height / 2));
+                UIScreen.MainScreen.Bounds.Width / 2,
+                UIScreen.MainScreen.Bounds.Height / 2);
             
             base.ViewWillLayoutSubviews();
         }

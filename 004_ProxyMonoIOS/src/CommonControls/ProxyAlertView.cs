@@ -43,8 +43,8 @@ namespace Proxy.Mono.IOS.CommonControls
 
         private const float containerViewWidth = 300f;
         private const float horizontalMargin = 10f;
-        private static readonly nfloat verticalMargin = !TargetDevice.iPhone ? (float)28 : (float)11;
-        private static readonly nfloat verticalPadding = !TargetDevice.iPhone ? (float)12 : (float)10;
+        private static readonly nfloat verticalMargin = !TargetDevice.iPhone ? 28f : 11f;
+        private static readonly nfloat verticalPadding = !TargetDevice.iPhone ? 12f : 10f;
         private const float maximumTitleHeight = 200f;
         private const int maximumTitleLines = 2;
         private const float maximumMessageHeight = 500f;
@@ -151,7 +151,7 @@ namespace Proxy.Mono.IOS.CommonControls
 
                 this.otherButtons = new UIButton[value.Length];
 
-                UIColor buttonBackgroundColor = UIColor.FromRGB((byte) 76, (byte) 86, (byte) 117);
+                UIColor buttonBackgroundColor = UIColor.FromRGB(76, 86, 117);
                 CGRect buttonFrame = CGRect.Empty;
                 buttonFrame.Width = 230;
                 buttonFrame.Height = 45;
@@ -278,7 +278,7 @@ namespace Proxy.Mono.IOS.CommonControls
             switch (style)
             {
                 case ProxyAlertViewStyle.LoginAndPasswordInput:
-                    containerView.BackgroundColor = UIColor.FromRGBA((byte) 84, (byte) 84, (byte) 84, (byte) 211);
+                    containerView.BackgroundColor = UIColor.FromRGBA(84, 84, 84, 211);
                     break;
                 default:
                     containerView.BackgroundColor = UIColor.Clear;
@@ -443,7 +443,7 @@ namespace Proxy.Mono.IOS.CommonControls
             cancelButton.SetTitle(CancelButtonTitle, UIControlState.Normal);
             cancelButton.SetTitle(CancelButtonTitle, UIControlState.Selected);
             cancelButton.SetTitle(CancelButtonTitle, UIControlState.Disabled);
-            cancelButton.BackgroundColor = UIColor.FromRGB((byte) 76, (byte) 86, (byte) 117);
+            cancelButton.BackgroundColor = UIColor.FromRGB(76, 86, 117);
             cancelButton.Font = UIFont.BoldSystemFontOfSize(16);
             cancelButton.SetTitleColor(UIColor.White, UIControlState.Normal);
             cancelButton.SetTitleColor(UIColor.White, UIControlState.Selected);

@@ -267,7 +267,7 @@ namespace Proxy.Mono.Transport.TransportWebSockets
             {
                 // Mark this connection as user closed
                 CloseRequested = true;
-                WebsocketConnection cws = (WebsocketConnection)WSConnection;
+                WebsocketConnection cws = WSConnection;
                 ConnectWebsocket connectAttempt = CurrentConnectionAttempt;
                 // Clear WSConnection first
                 WSConnection = null;
