@@ -86,10 +86,10 @@ namespace Proxy.Mono.Transport.Websockets
 	
 	public class HTTPResponseHeader
 	{
-		private string code = default(string);
-		private string version = default(string);
-		private string reason = default(string);
-		private HeaderFieldsWithValues fields = default(HeaderFieldsWithValues);
+		private string code;
+		private string version;
+		private string reason;
+		private HeaderFieldsWithValues fields;
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public HTTPResponseHeader(string version, string code, string reason, HeaderFieldsWithValues fields)
 		{

@@ -13,7 +13,6 @@ namespace Proxy.Mono.Transport.Websockets
         public WSException(string Message)
             : base(Message)
         {
-            return;
         }
         /// <summary>
         /// Constructor
@@ -24,7 +23,6 @@ namespace Proxy.Mono.Transport.Websockets
         public WSException(string Message, int hr)
             : base(Message)
         {
-            return;
         }
     }
 }
