@@ -28,34 +28,34 @@ namespace Proxy.Mono.Utility.PrxLog
 
                 if (Regex.IsMatch(value, @"(?s)([djhmsfrntc]\{[^}]*\})+"))
                 {
-                    var ary = new List<string> { "d{yy}", "h", "m", "s", "f", "r", "n", "t", "c" }
+                    var groupCounts = new List<string> { "d{yy}", "h", "m", "s", "f", "r", "n", "t", "c" }
                         .ToDictionary(v => v, _ => 0);
                     var matches = Regex.Matches(value, @"(?s)([djhmsfrntc]\{[^}]*\})+");
                     foreach (Match m in matches)
                     {
-                        ary[ary.ContainsKey(m.Value) ? m.Value : m.Value.Substring(0, 1)]++;
+                        groupCounts[groupCounts.ContainsKey(m.Value) ? m.Value : m.Value.Substring(0, 1)]++;
                     }
 
-                    if (ary.Values.Any(c => c > 1))
+                    if (groupCounts.Values.Any(c => c > 1))
                         throw new ArgumentException(
                             $"{nameof(value)} can only have at most contain each character group one more",
                             nameof(value));
 
                     const string nrts = "nrts";
                     const string hmsf = "hmsf";
-                    foreach (var x in ary.Where(p => !string.IsNullOrEmpty(p.Key)
-                                                     && p.Key.Length == 1 && nrts.Contains(p.Key) && p.Value > 0))
+                    foreach (var group in groupCounts.Where(p => !string.IsNullOrEmpty(p.Key)
+                                                                 && p.Key.Length == 1 && nrts.Contains(p.Key) && p.Value > 0))
                     {
-                        var idx = matches.Cast<Match>().First(m => m.Value.StartsWith(x.Key)).Index;
-                        if (Enumerable.Range(0, idx + 1).Any(ii => matches.Cast<Match>().Any(m => m.Index < ii && (m.Index + m.Length - 1) > ii))) continue;
-                        var f1 = value.Substring(0, idx);
-                        if (string.IsNullOrWhiteSpace(f1))
+                        var idx = matches.Cast<Match>().First(m => m.Value.StartsWith(group.Key)).Index;
+                        if (Enumerable.Range(0, idx + 1).Any(position => matches.Cast<Match>().Any(m => m.Index < position && (m.Index + m.Length - 1) > position))) continue;
+                        var head = value.Substring(0, idx);
+                        if (string.IsNullOrWhiteSpace(head))
                             continue;
 
-                        if (Regex.IsMatch(f1, @"%\d*\w+\s*(?![-_\d])$"))
+                        if (Regex.IsMatch(head, @"%\d*\w+\s*(?![-_\d])$"))
                             continue;
 
-                        value = DateTime.Now.ToString(DATE_TIME_FORMAT) + (hmsf.IndexOf(x.Key) < 0 ? string.Empty : ("-" + x.Key)) + value.Substring(idx);
+                        value = DateTime.Now.ToString(DATE_TIME_FORMAT) + (hmsf.IndexOf(group.Key) < 0 ? string.Empty : ("-" + group.Key)) + value.Substring(idx);
 
                         break;
                     }

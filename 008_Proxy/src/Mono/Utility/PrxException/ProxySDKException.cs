@@ -17,10 +17,10 @@ namespace Proxy.Mono.Utility.PrxException
         {
 
         }
-        public ProxySDKException(string message, Exception innerException, int pHR, string pEI) : base(message, innerException)
+        public ProxySDKException(string message, Exception innerException, int hResult, string errorInfo) : base(message, innerException)
         {
-            prxHResult = pHR;
-            prxErrorInfo = pEI;
+            prxHResult = hResult;
+            prxErrorInfo = errorInfo;
         }
         public int PrxHResult { get { return prxHResult; } }
         public string PrxErrorCode { get { return prxErrorCode; } }
