@@ -28,14 +28,14 @@ public class MobileLogTests : IDisposable
 		var log = Open();
 		RecordingLog.Install();
 		LogManager.PrxLog = log;
-		Logger.Register("Mobile.Job").WriteInfo("hello {0}", "file");
+		Logger.Register("Mobile.File").WriteInfo("hello {0}", "file");
 		Assert.Equal(0, new FileInfo(Path.Combine(dir, "mobile00.log")).Length);
 
 		log.Flush();
 
 		string line = File.ReadAllLines(Path.Combine(dir, "mobile00.log")).Single();
-		Assert.Matches($@"^\d{{4}}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{{3}} Info Mobile\.Job {Thread.CurrentThread.ManagedThreadId} hello file$", line);
-		Assert.Equal($"Info Mobile.Job {Thread.CurrentThread.ManagedThreadId} hello file", native.Entries.Single());
+		Assert.Matches($@"^\d{{4}}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{{3}} Info Mobile\.File {Thread.CurrentThread.ManagedThreadId} hello file$", line);
+		Assert.Equal($"Info Mobile.File {Thread.CurrentThread.ManagedThreadId} hello file", native.Entries.Single());
 	}
 
 	[Fact]
