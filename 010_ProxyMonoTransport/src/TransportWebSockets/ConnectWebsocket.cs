@@ -73,8 +73,8 @@ namespace Proxy.Mono.Transport.TransportWebSockets
                 };
 
                 // Async connect with timeout handling
-                String s = $" {connection.IP} (tcp host: {resolveName}:{Port})";
-                Log_WriteInfo(method, $"Connecting{s}");
+                String target = $" {connection.IP} (tcp host: {resolveName}:{Port})";
+                Log_WriteInfo(method, $"Connecting{target}");
                 if (IsDisposed) // Fast way to break out if disposed
                 {
                     throw new ObjectDisposedException(nameof(ConnectWebsocket));
@@ -86,7 +86,7 @@ namespace Proxy.Mono.Transport.TransportWebSockets
 
                 if (first == timeout)
                 {
-                    throw new TimeoutException($"TCP connect timed out{s}");
+                    throw new TimeoutException($"TCP connect timed out{target}");
                 }
 
                 if (IsDisposed) // Fast way to break out if disposed
@@ -109,7 +109,7 @@ namespace Proxy.Mono.Transport.TransportWebSockets
                 var authenticateTask = sslStream.AuthenticateAsClientAsync(Destination);
                 if (await Task.WhenAny(authenticateTask, timeout) == timeout)
                 {
-                    throw new TimeoutException($"TLS handshake timed out{s}");
+                    throw new TimeoutException($"TLS handshake timed out{target}");
                 }
                 await authenticateTask;
 
