@@ -567,7 +567,7 @@ namespace Proxy.Mono.IOS.CommonControls
             && (this.usernameInput.IsFirstResponder || this.passwordInput.IsFirstResponder))
             {
                 CGRect frame = this.Frame;
-                frame.Inflate(300, 0); // Width should be doubled to make it easier to deal with keyboard hide/show
+                frame.Inflate(containerViewWidth, 0); // Width should be doubled to make it easier to deal with keyboard hide/show
                 this.Frame = frame;
             }
             else
